@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FPSPlayer : MonoBehaviour {
+
+    public static FPSPlayer instance;
+    public float hitPoints;
+
+    void Awake () {
+        instance = this;
+    }
+}
