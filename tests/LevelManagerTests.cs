@@ -13,6 +13,15 @@ public class LevelManagerTests
         return LevelManager.instance;
     }
 
+    static LevelManager RewardYes(float hitPoints)
+    {
+        LevelManager level = Load(0);
+        FPSPlayer.instance.hitPoints = hitPoints;
+        Time.timeScale = 0;
+        level.GiveHealthReward("yes");
+        return level;
+    }
+
     static void Run(float seconds) { for (int i = 0; i < seconds * 30; i++) MonoBehaviour.Frame(1f / 30); }
 
     [Fact]
@@ -75,10 +84,7 @@ public class LevelManagerTests
     [Fact]
     public void HealthRewardYesThenNo()
     {
-        LevelManager level = Load(0);
-        FPSPlayer.instance.hitPoints = 30;
-        Time.timeScale = 0;
-        level.GiveHealthReward("yes");
+        LevelManager level = RewardYes(30);
         Assert.Equal((80f, "you have Successfully Received Health", true, 0f), (FPSPlayer.instance.hitPoints, level.RewardStatus.text, level.RewardStatusPanel.activeSelf, Time.timeScale));
         level.GiveHealthReward("no");
         Assert.Equal((80f, "Failed to load your Reward", false, 1f), (FPSPlayer.instance.hitPoints, level.RewardStatus.text, level.RewardStatusPanel.activeSelf, Time.timeScale));
@@ -87,10 +93,7 @@ public class LevelManagerTests
     [Fact]
     public void RewardCapsAtMaxHealthAndCloses()
     {
-        LevelManager level = Load(0);
-        FPSPlayer.instance.hitPoints = 70;
-        Time.timeScale = 0;
-        level.GiveHealthReward("yes");
+        LevelManager level = RewardYes(70);
         Assert.Equal(100, FPSPlayer.instance.hitPoints);
         level.RewardClose();
         Assert.Equal((false, 1f), (level.RewardStatusPanel.activeSelf, Time.timeScale));
