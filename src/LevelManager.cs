@@ -63,7 +63,7 @@ public class LevelManager : MonoBehaviour {
         Player.position = PlayerPositions[CurrentLevel].position;
         FPSPlayer.instance.hitPoints = PlayerHealth[CurrentLevel];
         
-        HealthSlider.maxValue =(float) PlayerHealth[CurrentLevel];
+        HealthSlider.maxValue = PlayerHealth[CurrentLevel];
 
         for (int i = 0; i < LevelObjects[CurrentLevel].LevelElement.Length; i++)
         {
